@@ -419,7 +419,7 @@ namespace sugoi_servman {
 
         private System.Diagnostics.Process pProcess = new System.Diagnostics.Process();
 
-        private string pythonPath = "Python\\python.exe";
+        private string pythonPath = "Python/python.exe";
         private string configFile = "config.json";
         private System.Windows.Forms.ContextMenuStrip contextMenu;
         private System.Windows.Forms.ToolStripMenuItem startServerToolStripMenuItem;
@@ -436,7 +436,7 @@ namespace sugoi_servman {
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.ComboBox fldModel;
         private System.Windows.Forms.CheckBox runAsService;
-        private string serviceToolPath = "service\\nssm.exe";
+        private string serviceToolPath = "service/nssm.exe";
         private bool disableEvts = false;
 
         private string defaultModel = "sugoi-fairseq-levi";

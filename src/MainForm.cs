@@ -17,7 +17,7 @@ namespace sugoi_servman
 {
     public partial class MainForm : Form
     {
-        public static string serverScript = "pys\\yojetServer.py";
+        public static string serverScript = "pys/yojetServer.py";
 
         public class JsonConfig
         {
@@ -292,7 +292,7 @@ namespace sugoi_servman
         public bool isModelInstalled(string modelName)
         {
             // Only the folder's existence is checked, relative to the current working directory.
-            if (Directory.Exists("Models\\" + modelName))
+            if (Directory.Exists("models/" + modelName))
             {
                 return true;
             }
@@ -373,7 +373,7 @@ namespace sugoi_servman
             // the UI until it exits.
             command.StartInfo.UseShellExecute = true;
             command.StartInfo.RedirectStandardOutput = false;
-            command.StartInfo.WorkingDirectory = "Python\\";
+            command.StartInfo.WorkingDirectory = "Python/";
             command.Start();
             command.WaitForExit();
         }
@@ -403,7 +403,7 @@ namespace sugoi_servman
             command.StartInfo.FileName = "INSTALL.bat";
             command.StartInfo.UseShellExecute = true;
             command.StartInfo.RedirectStandardOutput = false;
-            command.StartInfo.WorkingDirectory = "Python\\";
+            command.StartInfo.WorkingDirectory = "Python/";
             command.Start();
             command.WaitForExit();
         }
@@ -453,7 +453,7 @@ namespace sugoi_servman
         {
             logWindow.AppendText("Patching CT2 to enable CUDA\n");
 
-            var ct2File = "Python\\Lib\\site-packages\\ctranslate2\\__init__.py";
+            var ct2File = "Python/Lib/site-packages/ctranslate2/__init__.py";
             if (!File.Exists(ct2File)) return;
 
             logWindow.AppendText("Target file " + ct2File + "\n");
@@ -491,7 +491,7 @@ namespace sugoi_servman
 
             Process command = new Process();
             command.StartInfo.FileName = pythonPath;
-            command.StartInfo.Arguments = "Python\\Scripts\\ct2-fairseq-converter.exe --model_path models\\" + fairseqModel + "\\japaneseModel\\big.pretrain.pt --data_dir models\\" + fairseqModel + "\\japaneseModel\\ --source_lang ja --target_lang en --fixed_dictionary models\\" + fairseqModel + "\\sp_model --output_dir models\\" + ct2ModelName;
+            command.StartInfo.Arguments = "Python/Scripts/ct2-fairseq-converter.exe --model_path models/" + fairseqModel + "/japaneseModel/big.pretrain.pt --data_dir models/" + fairseqModel + "/japaneseModel/ --source_lang ja --target_lang en --fixed_dictionary models/" + fairseqModel + "/sp_model --output_dir models/" + ct2ModelName;
 
             logWindow.AppendText(command.StartInfo.Arguments + "\n");
             command.StartInfo.UseShellExecute = true;
@@ -501,7 +501,7 @@ namespace sugoi_servman
 
             // The converter output lacks the sentencepiece files, so they are copied over. This
             // throws if they already exist in the target.
-            CopyDirectory("models\\" + fairseqModel + "\\sp_model", "models\\" + ct2ModelName + "\\sp_model", true);
+            CopyDirectory("models/" + fairseqModel + "/sp_model", "models/" + ct2ModelName + "/sp_model", true);
         }
 
         public void installWinService()
@@ -629,7 +629,7 @@ namespace sugoi_servman
 
             pProcess.StartInfo.FileName = "Python\\python.exe";
             // The port and the optional -g and -m flags are passed to the server script, e.g.
-            // "pys\yojetServer.py -p 14341 -g".
+            // "pys/yojetServer.py -p 14341 -g".
             pProcess.StartInfo.Arguments = string.Format("{0} -p {1}{2}", serverScript, fldPort.Value, extraArguments);
             pProcess.StartInfo.UseShellExecute = true;
             pProcess.StartInfo.RedirectStandardOutput = false;
