@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using sugoi_servman;
+using Xunit;
+
+// The program works in its current folder, which is one for the whole process.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ServerManager.Tests
+{
+    /// <summary>
+    /// A fresh copy of stubs/ (the program's install folder) as the current folder and on PATH,
+    /// where the tests run real MainForms; disposing it closes them and deletes the copy.
+    /// </summary>
+    public sealed class Sandbox : IDisposable
+    {
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "servman-" + Guid.NewGuid().ToString("N"));
+        private readonly string oldDir = Environment.CurrentDirectory;
+        private readonly string oldPath = Environment.GetEnvironmentVariable("PATH");
+        private readonly List<MainForm> forms = new List<MainForm>();
+
+        public Sandbox()
+        {
+            var stubs = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(stubs, "stubs", "SC")))
+            {
+                stubs = Path.GetDirectoryName(stubs.TrimEnd('/'));
+            }
+            // cp keeps the stand-ins executable; what a run leaves in stubs/ is not copied.
+            Process.Start("cp", string.Format("-r \"{0}/stubs\" \"{1}\"", stubs, Dir)).WaitForExit();
+            foreach (var left in new[] { "config.json", "models", "Python/Lib", "service/YOJET", "service/YOJET.pid" })
+            {
+                var path = Path.Combine(Dir, left);
+                if (Directory.Exists(path)) Directory.Delete(path, true);
+                if (File.Exists(path)) File.Delete(path);
+            }
+            Environment.CurrentDirectory = Dir;
+            Environment.SetEnvironmentVariable("PATH", Dir + ":" + Dir + "/Python:" + oldPath);
+        }
+
+        /// <summary>A new MainForm in this folder, shown, as the program starts it.</summary>
+        public MainForm Form()
+        {
+            var form = new MainForm();
+            forms.Add(form);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        public static string Log(Form form)
+        {
+            return Get<RichTextBox>(form, "logWindow").Text;
+        }
+
+        /// <summary>A private field of a form: its controls and components.</summary>
+        public static T Get<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>Runs the form's messages until done() holds, for at most 30 seconds.</summary>
+        public static void Pump(Func<bool> done)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.Elapsed.TotalSeconds < 30)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        public static T Wait<T>(Task<T> task)
+        {
+            Pump(() => task.IsCompleted);
+            return task.Result;
+        }
+
+        public static void Wait(Task task)
+        {
+            Pump(() => task.IsCompleted);
+            task.Wait();
+        }
+
+        public void Dispose()
+        {
+            foreach (var form in forms)
+            {
+                form.Dispose();
+            }
+            Environment.CurrentDirectory = oldDir;
+            Environment.SetEnvironmentVariable("PATH", oldPath);
+            Directory.Delete(Dir, true);
+        }
+    }
+}
