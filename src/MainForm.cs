@@ -126,7 +126,7 @@ namespace sugoi_servman
             } catch
             {
                 logWindow.AppendText("Failed to fetch server status. The server is probably down!\n");
-                labelConnectStatus.Text = "Disonnected";
+                labelConnectStatus.Text = "Disconnected";
                 labelConnectStatus.ForeColor = Color.FromArgb(255, 0, 0);
                 return false;
             }
