@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
@@ -24,6 +26,7 @@ namespace ServerManager.Tests
         private readonly string oldDir = Environment.CurrentDirectory;
         private readonly string oldPath = Environment.GetEnvironmentVariable("PATH");
         private readonly List<MainForm> forms = new List<MainForm>();
+        private readonly List<Process> servers = new List<Process>();
 
         public Sandbox()
         {
@@ -52,6 +55,51 @@ namespace ServerManager.Tests
             form.Show();
             Application.DoEvents();
             return form;
+        }
+
+        /// <summary>Writes config.json with a free port of its own and the given settings.</summary>
+        public int Config(string settings = "")
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            File.WriteAllText("config.json", "{\"host\": \"127.0.0.1\", \"port\": " + port + ", \"model\": \"\"" + settings + "}");
+            return port;
+        }
+
+        /// <summary>Starts python3 with these arguments in this folder; disposing ends it.</summary>
+        public Process Run(string arguments)
+        {
+            var process = Process.Start(new ProcessStartInfo("python3", arguments) { UseShellExecute = false });
+            servers.Add(process);
+            return process;
+        }
+
+        public static bool Answers(int port)
+        {
+            try
+            {
+                new TcpClient("127.0.0.1", port).Close();
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        public static bool OnScreen(Form form)
+        {
+            var xwininfo = Process.Start(new ProcessStartInfo("xwininfo", "-id " + form.Handle) { UseShellExecute = false, RedirectStandardOutput = true });
+            var output = xwininfo.StandardOutput.ReadToEnd();
+            xwininfo.WaitForExit();
+            return output.Contains("IsViewable");
+        }
+
+        public static string Status(Form form)
+        {
+            return Get<Label>(form, "labelConnectStatus").Text;
         }
 
         public static string Log(Form form)
@@ -93,7 +141,12 @@ namespace ServerManager.Tests
         {
             foreach (var form in forms)
             {
+                servers.Add(Get<Process>(form, "pProcess"));
                 form.Dispose();
+            }
+            foreach (var server in servers)
+            {
+                try { server.Kill(); } catch (Exception) { }
             }
             Environment.CurrentDirectory = oldDir;
             Environment.SetEnvironmentVariable("PATH", oldPath);
