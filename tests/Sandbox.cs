@@ -148,6 +148,10 @@ namespace ServerManager.Tests
             {
                 try { server.Kill(); } catch (Exception) { }
             }
+            if (File.Exists("service/YOJET.pid"))
+            {
+                Process.Start("service/nssm.exe", "stop YOJET").WaitForExit();
+            }
             Environment.CurrentDirectory = oldDir;
             Environment.SetEnvironmentVariable("PATH", oldPath);
             Directory.Delete(Dir, true);
