@@ -22,7 +22,7 @@ namespace ServerManager.Tests
     /// </summary>
     public sealed class Sandbox : IDisposable
     {
-        public readonly string Dir = Path.Combine(Path.GetTempPath(), "servman-" + Guid.NewGuid().ToString("N"));
+        private readonly string Dir = Path.Combine(Path.GetTempPath(), "servman-" + Guid.NewGuid().ToString("N"));
         private readonly string oldDir = Environment.CurrentDirectory;
         private readonly string oldPath = Environment.GetEnvironmentVariable("PATH");
         private readonly List<MainForm> forms = new List<MainForm>();
@@ -30,13 +30,13 @@ namespace ServerManager.Tests
 
         public Sandbox()
         {
-            var stubs = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(stubs, "stubs", "SC")))
+            var root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs", "SC")))
             {
-                stubs = Path.GetDirectoryName(stubs.TrimEnd('/'));
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
             }
-            // cp keeps the stand-ins executable; what a run leaves in stubs/ is not copied.
-            Process.Start("cp", string.Format("-r \"{0}/stubs\" \"{1}\"", stubs, Dir)).WaitForExit();
+            // cp keeps the stand-ins executable; what a run left in stubs/ is removed from the copy.
+            Process.Start("cp", string.Format("-r \"{0}/stubs\" \"{1}\"", root, Dir)).WaitForExit();
             foreach (var left in new[] { "config.json", "models", "Python/Lib", "service/YOJET", "service/YOJET.pid" })
             {
                 var path = Path.Combine(Dir, left);
