@@ -22,7 +22,7 @@ namespace ServerManager.Tests
     /// </summary>
     public sealed class Sandbox : IDisposable
     {
-        private readonly string Dir = Path.Combine(Path.GetTempPath(), "servman-" + Guid.NewGuid().ToString("N"));
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "servman-" + Guid.NewGuid().ToString("N"));
         private readonly string oldDir = Environment.CurrentDirectory;
         private readonly string oldPath = Environment.GetEnvironmentVariable("PATH");
         private readonly List<MainForm> forms = new List<MainForm>();
@@ -36,15 +36,15 @@ namespace ServerManager.Tests
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
             }
             // cp keeps the stand-ins executable; what a run left in stubs/ is removed from the copy.
-            Process.Start("cp", string.Format("-r \"{0}/stubs\" \"{1}\"", root, Dir)).WaitForExit();
+            Process.Start("cp", string.Format("-r \"{0}/stubs\" \"{1}\"", root, dir)).WaitForExit();
             foreach (var left in new[] { "config.json", "models", "Python/Lib", "service/YOJET", "service/YOJET.pid" })
             {
-                var path = Path.Combine(Dir, left);
+                var path = Path.Combine(dir, left);
                 if (Directory.Exists(path)) Directory.Delete(path, true);
                 if (File.Exists(path)) File.Delete(path);
             }
-            Environment.CurrentDirectory = Dir;
-            Environment.SetEnvironmentVariable("PATH", Dir + ":" + Dir + "/Python:" + oldPath);
+            Environment.CurrentDirectory = dir;
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + dir + "/Python:" + oldPath);
         }
 
         /// <summary>A new MainForm in this folder, shown, as the program starts it.</summary>
@@ -154,7 +154,7 @@ namespace ServerManager.Tests
             }
             Environment.CurrentDirectory = oldDir;
             Environment.SetEnvironmentVariable("PATH", oldPath);
-            Directory.Delete(Dir, true);
+            Directory.Delete(dir, true);
         }
     }
 }
