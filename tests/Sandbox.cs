@@ -125,12 +125,6 @@ namespace ServerManager.Tests
             Assert.True(done());
         }
 
-        public static T Wait<T>(Task<T> task)
-        {
-            Pump(() => task.IsCompleted);
-            return task.Result;
-        }
-
         public static void Wait(Task task)
         {
             Pump(() => task.IsCompleted);
