@@ -385,12 +385,17 @@ namespace sugoi_servman
             if (modelName.Contains("-ct2-")) {
                 convertFairseqToCT2Model(modelName);
             } else {
-                // An unknown model name falls back to the default model's download, so modelUrl
-                // must hold a key equal to defaultModel.
+                // The Default entry (an empty name) gets the default model's download, so modelUrl
+                // must hold a key equal to defaultModel. A model with no download is not installed.
                 var downloadURL = modelUrl[defaultModel];
                 if (modelUrl.ContainsKey(modelName))
                 {
                         downloadURL = modelUrl[modelName];
+                }
+                else if (modelName != "")
+                {
+                    logWindow.AppendText("No download for the model " + modelName + "\n");
+                    return;
                 }
                 downloadModel(downloadURL);
             }

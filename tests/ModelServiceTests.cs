@@ -9,7 +9,7 @@ namespace ServerManager.Tests
     public class ModelServiceTests
     {
         [Fact]
-        public void InstallModelDownloadsItsUrlOrTheDefaultModel()
+        public void InstallModelDownloadsItsUrlAndDefaultTheDefaultModel()
         {
             using (var box = new Sandbox())
             {
@@ -21,6 +21,10 @@ namespace ServerManager.Tests
 
                 form.installModel("jpara-fairseq-3.0-ja_en");
                 Assert.False(form.isModelInstalled("jpara-fairseq-3.0-ja_en"));
+                Assert.False(form.isModelInstalled("sugoi-fairseq-levi"));
+                Assert.Contains("No download for the model jpara-fairseq-3.0-ja_en\n", Log(form));
+
+                form.installModel("");
                 Assert.True(form.isModelInstalled("sugoi-fairseq-levi"));
             }
         }
