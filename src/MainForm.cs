@@ -174,10 +174,9 @@ namespace sugoi_servman
             return thisConfig;
         }
 
-        public void saveConfig()
+        public bool saveConfig()
         {
-            // Write errors are swallowed; the file is then left as it was or partly written, and
-            // nothing is logged.
+            // A write error is logged and the file is then left as it was or partly written.
             try
             {
                 var newConfig = getConfig();
@@ -187,8 +186,11 @@ namespace sugoi_servman
 
                 fs.Write(updatedConfig); // save it to the file
                 fs.Close(); // close the stream
-            } catch (Exception)
+                return true;
+            } catch (Exception e)
             {
+                logWindow.AppendText("Failed to save the config: " + e.Message + "\n");
+                return false;
             }
         }
 
@@ -705,8 +707,9 @@ namespace sugoi_servman
             }
 
             logWindow.AppendText(string.Format("Killing process: {0}\n", procId));
-            // A procId of 0 means this app never launched the server, so there is no process to
-            // kill. The running server is asked to shut itself down over HTTP instead.
+            // A procId of 0 means this app has no server process of its own to kill (none was
+            // launched, or it was killed). The running server is asked to shut itself down over
+            // HTTP instead.
             if (procId == 0)
             {
                 try
@@ -723,6 +726,7 @@ namespace sugoi_servman
                 try
                 {
                     pProcess.Kill();
+                    procId = 0;
                 }
                 catch
                 {
@@ -788,8 +792,10 @@ namespace sugoi_servman
 
         private void btnSaveConfig_Click(object sender, EventArgs e)
         {
-            saveConfig();
-            logWindow.AppendText("Config saved!");
+            if (saveConfig())
+            {
+                logWindow.AppendText("Config saved!");
+            }
         }
 
         private void Form1_Resize(object sender, EventArgs e)
@@ -1059,7 +1065,7 @@ namespace sugoi_servman
             }
 
 
-            if (!isModelInstalled(modelName) && modelName != "[, Default]")
+            if (!isModelInstalled(modelName) && modelName != "" && modelName != "[, Default]")
             {
                 DialogResult dialogResult = MessageBox.Show("The model " + modelName + " is not yet installed.\nDo you want to install it now?", "Install Model?", MessageBoxButtons.YesNo);
                 if (dialogResult == DialogResult.No)
