@@ -603,7 +603,7 @@ namespace sugoi_servman
                 extraArguments = extraArguments + " -m " + Convert.ToString(fldModel.SelectedValue);
             }
 
-            pProcess.StartInfo.FileName = "Python\\\\python.exe";
+            pProcess.StartInfo.FileName = pythonPath;
             pProcess.StartInfo.Arguments = serverScript + " -c default";
             pProcess.StartInfo.UseShellExecute = true;
             pProcess.StartInfo.RedirectStandardOutput = false;
@@ -634,7 +634,7 @@ namespace sugoi_servman
                 extraArguments = extraArguments + " -m " + Convert.ToString(fldModel.SelectedValue);
             }
 
-            pProcess.StartInfo.FileName = "Python\\python.exe";
+            pProcess.StartInfo.FileName = pythonPath;
             // The port and the optional -g and -m flags are passed to the server script, e.g.
             // "pys/yojetServer.py -p 14341 -g".
             pProcess.StartInfo.Arguments = string.Format("{0} -p {1}{2}", serverScript, fldPort.Value, extraArguments);
