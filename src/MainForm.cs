@@ -136,9 +136,8 @@ namespace sugoi_servman
         {
             try
             {
-                var jsonString = "";
                 var fs = new StreamReader(configFile);
-                jsonString = fs.ReadToEnd(); // read config.json
+                var jsonString = fs.ReadToEnd(); // read config.json
                 fs.Close(); // close the stream
 
                 thisConfig = JsonConvert.DeserializeObject<JsonConfig>(jsonString);
@@ -714,7 +713,7 @@ namespace sugoi_servman
             {
                 try
                 {
-                    var responseString = await client.GetStringAsync(string.Format("http://127.0.0.1:{0}/shutdown", fldPort.Value));
+                    await client.GetStringAsync(string.Format("http://127.0.0.1:{0}/shutdown", fldPort.Value));
                 }
                 catch
                 {
