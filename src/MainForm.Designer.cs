@@ -67,7 +67,7 @@ namespace sugoi_servman {
             this.labelPort.Size = new System.Drawing.Size(40, 18);
             this.labelPort.TabIndex = 0;
             this.labelPort.Text = "Port";
-            this.labelPort.Click += new System.EventHandler(this.label1_Click);
+            this.labelPort.Click += new System.EventHandler(this.labelPort_Click);
             // 
             // btnStartServer
             // 
@@ -180,7 +180,7 @@ namespace sugoi_servman {
             this.startServiceOnAppOpen.TabIndex = 10;
             this.startServiceOnAppOpen.Text = "St&art service on application start";
             this.startServiceOnAppOpen.UseVisualStyleBackColor = true;
-            this.startServiceOnAppOpen.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.startServiceOnAppOpen.CheckedChanged += new System.EventHandler(this.startServiceOnAppOpen_CheckedChanged);
             // 
             // label2
             // 
@@ -230,7 +230,7 @@ namespace sugoi_servman {
             this.notifyIcon.BalloonTipTitle = "YOJET";
             this.notifyIcon.Icon = ((System.Drawing.Icon)(resources.GetObject("notifyIcon.Icon")));
             this.notifyIcon.Text = "YOJET Server Manager";
-            this.notifyIcon.MouseClick += new System.Windows.Forms.MouseEventHandler(this.notifyIcon_MouseClick_1);
+            this.notifyIcon.MouseClick += new System.Windows.Forms.MouseEventHandler(this.notifyIcon_MouseClick);
             // 
             // contextMenu
             // 
@@ -242,7 +242,7 @@ namespace sugoi_servman {
             this.exitAppsToolStripMenuItem});
             this.contextMenu.Name = "contextMenu";
             this.contextMenu.Size = new System.Drawing.Size(174, 106);
-            this.contextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStrip1_Opening);
+            this.contextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenu_Opening);
             this.contextMenu.MouseEnter += new System.EventHandler(this.contextMenu_MouseEnter);
             this.contextMenu.MouseLeave += new System.EventHandler(this.contextMenu_MouseLeave);
             // 
@@ -258,7 +258,7 @@ namespace sugoi_servman {
             this.stopServerToolStripMenuItem.Name = "stopServerToolStripMenuItem";
             this.stopServerToolStripMenuItem.Size = new System.Drawing.Size(173, 32);
             this.stopServerToolStripMenuItem.Text = "Stop server";
-            this.stopServerToolStripMenuItem.Click += new System.EventHandler(this.closeServerToolStripMenuItem_Click);
+            this.stopServerToolStripMenuItem.Click += new System.EventHandler(this.stopServerToolStripMenuItem_Click);
             // 
             // toolStripMenuItem1
             // 
@@ -311,7 +311,7 @@ namespace sugoi_servman {
             this.homepageUrl.Name = "homepageUrl";
             this.homepageUrl.Size = new System.Drawing.Size(198, 25);
             this.homepageUrl.Text = "https://solsanex.example";
-            this.homepageUrl.Click += new System.EventHandler(this.toolStripStatusLabel2_Click);
+            this.homepageUrl.Click += new System.EventHandler(this.homepageUrl_Click);
             // 
             // btnOpenUrl
             // 
@@ -390,7 +390,7 @@ namespace sugoi_servman {
             this.MaximizeBox = false;
             this.Name = "MainForm";
             this.Text = "YOJET Server manager";
-            this.Resize += new System.EventHandler(this.Form1_Resize);
+            this.Resize += new System.EventHandler(this.MainForm_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.fldPort)).EndInit();
             this.contextMenu.ResumeLayout(false);
             this.menuStripBottom.ResumeLayout(false);

@@ -576,7 +576,7 @@ namespace sugoi_servman
         }
 
 
-        private void label1_Click(object sender, EventArgs e)
+        private void labelPort_Click(object sender, EventArgs e)
         {
 
         }
@@ -784,7 +784,7 @@ namespace sugoi_servman
             }
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void startServiceOnAppOpen_CheckedChanged(object sender, EventArgs e)
         {
 
         }
@@ -797,7 +797,7 @@ namespace sugoi_servman
             }
         }
 
-        private void Form1_Resize(object sender, EventArgs e)
+        private void MainForm_Resize(object sender, EventArgs e)
         {
             if (WindowState == FormWindowState.Minimized)
             {
@@ -808,12 +808,12 @@ namespace sugoi_servman
             }
         }
 
-        private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e)
+        private void contextMenu_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
 
         }
 
-        private void notifyIcon_MouseClick_1(object sender, MouseEventArgs e)
+        private void notifyIcon_MouseClick(object sender, MouseEventArgs e)
         {
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
@@ -865,7 +865,7 @@ namespace sugoi_servman
             this.startServer();
         }
 
-        private void closeServerToolStripMenuItem_Click(object sender, EventArgs e)
+        private void stopServerToolStripMenuItem_Click(object sender, EventArgs e)
         {
             stopServer();
         }
@@ -1024,7 +1024,7 @@ namespace sugoi_servman
             }
         }
 
-        private void toolStripStatusLabel2_Click(object sender, EventArgs e)
+        private void homepageUrl_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("https://solsanex.example/");
         }
