@@ -32,25 +32,25 @@ namespace sugoi_servman {
             this.btnStopServer = new System.Windows.Forms.Button();
             this.checkStatus = new System.Windows.Forms.Button();
             this.fldPort = new System.Windows.Forms.NumericUpDown();
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelLog = new System.Windows.Forms.Label();
             this.isHidden = new System.Windows.Forms.CheckBox();
             this.startServiceOnAppOpen = new System.Windows.Forms.CheckBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.labelHost = new System.Windows.Forms.Label();
             this.btnSaveConfig = new System.Windows.Forms.Button();
             this.labelConnectStatus = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
+            this.labelStatus = new System.Windows.Forms.Label();
             this.notifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
             this.contextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.startServerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.stopServerToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
+            this.contextMenuSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.exitAppsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fldHost = new System.Windows.Forms.MaskedTextBox();
             this.menuStripBottom = new System.Windows.Forms.StatusStrip();
-            this.toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
+            this.copyrightLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.homepageUrl = new System.Windows.Forms.ToolStripStatusLabel();
             this.btnOpenUrl = new System.Windows.Forms.Button();
-            this.label4 = new System.Windows.Forms.Label();
+            this.labelModel = new System.Windows.Forms.Label();
             this.fldModel = new System.Windows.Forms.ComboBox();
             this.runAsService = new System.Windows.Forms.CheckBox();
             ((System.ComponentModel.ISupportInitialize)(this.fldPort)).BeginInit();
@@ -148,15 +148,15 @@ namespace sugoi_servman {
             0,
             0});
             // 
-            // label1
+            // labelLog
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(15, 254);
-            this.label1.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(44, 18);
-            this.label1.TabIndex = 7;
-            this.label1.Text = "Log :";
+            this.labelLog.AutoSize = true;
+            this.labelLog.Location = new System.Drawing.Point(15, 254);
+            this.labelLog.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelLog.Name = "labelLog";
+            this.labelLog.Size = new System.Drawing.Size(44, 18);
+            this.labelLog.TabIndex = 7;
+            this.labelLog.Text = "Log :";
             // 
             // isHidden
             // 
@@ -182,15 +182,15 @@ namespace sugoi_servman {
             this.startServiceOnAppOpen.UseVisualStyleBackColor = true;
             this.startServiceOnAppOpen.CheckedChanged += new System.EventHandler(this.startServiceOnAppOpen_CheckedChanged);
             // 
-            // label2
+            // labelHost
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(11, 30);
-            this.label2.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(43, 18);
-            this.label2.TabIndex = 11;
-            this.label2.Text = "Host";
+            this.labelHost.AutoSize = true;
+            this.labelHost.Location = new System.Drawing.Point(11, 30);
+            this.labelHost.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelHost.Name = "labelHost";
+            this.labelHost.Size = new System.Drawing.Size(43, 18);
+            this.labelHost.TabIndex = 11;
+            this.labelHost.Text = "Host";
             // 
             // btnSaveConfig
             // 
@@ -213,15 +213,15 @@ namespace sugoi_servman {
             this.labelConnectStatus.TabIndex = 14;
             this.labelConnectStatus.Text = "Disconnected";
             // 
-            // label3
+            // labelStatus
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(469, 442);
-            this.label3.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(61, 18);
-            this.label3.TabIndex = 15;
-            this.label3.Text = "Status:";
+            this.labelStatus.AutoSize = true;
+            this.labelStatus.Location = new System.Drawing.Point(469, 442);
+            this.labelStatus.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelStatus.Name = "labelStatus";
+            this.labelStatus.Size = new System.Drawing.Size(61, 18);
+            this.labelStatus.TabIndex = 15;
+            this.labelStatus.Text = "Status:";
             // 
             // notifyIcon
             // 
@@ -238,7 +238,7 @@ namespace sugoi_servman {
             this.contextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.startServerToolStripMenuItem,
             this.stopServerToolStripMenuItem,
-            this.toolStripMenuItem1,
+            this.contextMenuSeparator,
             this.exitAppsToolStripMenuItem});
             this.contextMenu.Name = "contextMenu";
             this.contextMenu.Size = new System.Drawing.Size(174, 106);
@@ -260,10 +260,10 @@ namespace sugoi_servman {
             this.stopServerToolStripMenuItem.Text = "Stop server";
             this.stopServerToolStripMenuItem.Click += new System.EventHandler(this.stopServerToolStripMenuItem_Click);
             // 
-            // toolStripMenuItem1
+            // contextMenuSeparator
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(170, 6);
+            this.contextMenuSeparator.Name = "contextMenuSeparator";
+            this.contextMenuSeparator.Size = new System.Drawing.Size(170, 6);
             // 
             // exitAppsToolStripMenuItem
             // 
@@ -285,7 +285,7 @@ namespace sugoi_servman {
             // 
             this.menuStripBottom.ImageScalingSize = new System.Drawing.Size(20, 20);
             this.menuStripBottom.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripStatusLabel1,
+            this.copyrightLabel,
             this.homepageUrl});
             this.menuStripBottom.Location = new System.Drawing.Point(0, 500);
             this.menuStripBottom.Name = "menuStripBottom";
@@ -295,15 +295,15 @@ namespace sugoi_servman {
             this.menuStripBottom.TabIndex = 17;
             this.menuStripBottom.Text = "statusStrip1";
             // 
-            // toolStripStatusLabel1
+            // copyrightLabel
             // 
-            this.toolStripStatusLabel1.IsLink = true;
-            this.toolStripStatusLabel1.LinkColor = System.Drawing.Color.Black;
-            this.toolStripStatusLabel1.Name = "toolStripStatusLabel1";
-            this.toolStripStatusLabel1.Size = new System.Drawing.Size(201, 25);
-            this.toolStripStatusLabel1.Text = "©2022 By. Solsanex";
-            this.toolStripStatusLabel1.ToolTipText = "Click to view the information of this app";
-            this.toolStripStatusLabel1.Click += new System.EventHandler(this.toolStripStatusLabel1_Click);
+            this.copyrightLabel.IsLink = true;
+            this.copyrightLabel.LinkColor = System.Drawing.Color.Black;
+            this.copyrightLabel.Name = "copyrightLabel";
+            this.copyrightLabel.Size = new System.Drawing.Size(201, 25);
+            this.copyrightLabel.Text = "©2022 By. Solsanex";
+            this.copyrightLabel.ToolTipText = "Click to view the information of this app";
+            this.copyrightLabel.Click += new System.EventHandler(this.copyrightLabel_Click);
             // 
             // homepageUrl
             // 
@@ -324,15 +324,15 @@ namespace sugoi_servman {
             this.btnOpenUrl.UseVisualStyleBackColor = true;
             this.btnOpenUrl.Click += new System.EventHandler(this.btnOpenUrl_Click);
             // 
-            // label4
+            // labelModel
             // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(11, 128);
-            this.label4.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(52, 18);
-            this.label4.TabIndex = 19;
-            this.label4.Text = "Model";
+            this.labelModel.AutoSize = true;
+            this.labelModel.Location = new System.Drawing.Point(11, 128);
+            this.labelModel.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
+            this.labelModel.Name = "labelModel";
+            this.labelModel.Size = new System.Drawing.Size(52, 18);
+            this.labelModel.TabIndex = 19;
+            this.labelModel.Text = "Model";
             // 
             // fldModel
             // 
@@ -366,17 +366,17 @@ namespace sugoi_servman {
             this.ClientSize = new System.Drawing.Size(600, 532);
             this.Controls.Add(this.runAsService);
             this.Controls.Add(this.fldModel);
-            this.Controls.Add(this.label4);
+            this.Controls.Add(this.labelModel);
             this.Controls.Add(this.btnOpenUrl);
             this.Controls.Add(this.menuStripBottom);
             this.Controls.Add(this.fldHost);
-            this.Controls.Add(this.label3);
+            this.Controls.Add(this.labelStatus);
             this.Controls.Add(this.labelConnectStatus);
             this.Controls.Add(this.btnSaveConfig);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.labelHost);
             this.Controls.Add(this.startServiceOnAppOpen);
             this.Controls.Add(this.isHidden);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labelLog);
             this.Controls.Add(this.fldPort);
             this.Controls.Add(this.checkStatus);
             this.Controls.Add(this.btnStopServer);
@@ -408,13 +408,13 @@ namespace sugoi_servman {
         private System.Windows.Forms.Button btnStopServer;
         private System.Windows.Forms.Button checkStatus;
         private System.Windows.Forms.NumericUpDown fldPort;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelLog;
         private System.Windows.Forms.CheckBox isHidden;
         private System.Windows.Forms.CheckBox startServiceOnAppOpen;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label labelHost;
         private System.Windows.Forms.Button btnSaveConfig;
         private System.Windows.Forms.Label labelConnectStatus;
-        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label labelStatus;
         private System.Windows.Forms.NotifyIcon notifyIcon;
 
         private System.Diagnostics.Process pProcess = new System.Diagnostics.Process();
@@ -425,15 +425,15 @@ namespace sugoi_servman {
         private System.Windows.Forms.ToolStripMenuItem startServerToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem stopServerToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitAppsToolStripMenuItem;
-        private System.Windows.Forms.ToolStripSeparator toolStripMenuItem1;
+        private System.Windows.Forms.ToolStripSeparator contextMenuSeparator;
 
         private bool sysTrayContextMenuMouseEnter;
         private System.Windows.Forms.MaskedTextBox fldHost;
         private System.Windows.Forms.StatusStrip menuStripBottom;
-        private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel1;
+        private System.Windows.Forms.ToolStripStatusLabel copyrightLabel;
         private System.Windows.Forms.ToolStripStatusLabel homepageUrl;
         private System.Windows.Forms.Button btnOpenUrl;
-        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.Label labelModel;
         private System.Windows.Forms.ComboBox fldModel;
         private System.Windows.Forms.CheckBox runAsService;
         private string serviceToolPath = "service/nssm.exe";

@@ -1016,7 +1016,7 @@ namespace sugoi_servman
 
         }
 
-        private void toolStripStatusLabel1_Click(object sender, EventArgs e)
+        private void copyrightLabel_Click(object sender, EventArgs e)
         {
             using (AboutBox thisAboutBox = new AboutBox())
             {

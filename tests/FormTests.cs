@@ -88,7 +88,7 @@ namespace ServerManager.Tests
                         Get<Button>(about, "okButton").PerformClick();
                     };
                     timer.Start();
-                    Get<ToolStripStatusLabel>(form, "toolStripStatusLabel1").PerformClick();
+                    Get<ToolStripStatusLabel>(form, "copyrightLabel").PerformClick();
                 }
                 Assert.Equal("Version " + version, shown);
                 Assert.Empty(Application.OpenForms.OfType<AboutBox>());
